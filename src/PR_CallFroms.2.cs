@@ -20,7 +20,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     void LoadOperationNotes()
     {
         GenFunction objGen = new GenFunction();
-        Cylaza.Sysatro.CAS.Domain.OperationNotesBLL objOpNotes = new Cylaza.Sysatro.CAS.Domain.OperationNotesBLL();
+        Cylaza.Mediware.CAS.Domain.OperationNotesBLL objOpNotes = new Cylaza.Mediware.CAS.Domain.OperationNotesBLL();
         System.Data.DataTable dtOPNotesAll = new System.Data.DataTable();
         try
         {
@@ -60,14 +60,14 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     {
         try
         {
-            Cylaza.Sysatro.CAS.Domain.InPatientBLL objPat = new Cylaza.Sysatro.CAS.Domain.InPatientBLL();
+            Cylaza.Mediware.CAS.Domain.InPatientBLL objPat = new Cylaza.Mediware.CAS.Domain.InPatientBLL();
             System.Data.DataTable dtPatient = new System.Data.DataTable();
             System.Data.DataTable dtPatientPR = new System.Data.DataTable();
             System.Data.DataTable dtDoctors = new System.Data.DataTable();
             System.Data.DataTable dtresult = new System.Data.DataTable();
             String strHeadNHtml = "";
-            Cylaza.Sysatro.CAS.Core.InfusionTransfusionDto objDto = new Cylaza.Sysatro.CAS.Core.InfusionTransfusionDto();
-            Cylaza.Sysatro.CAS.Domain.InfusionTransfusionBLL objinsBLL = new Cylaza.Sysatro.CAS.Domain.InfusionTransfusionBLL();
+            Cylaza.Mediware.CAS.Core.InfusionTransfusionDto objDto = new Cylaza.Mediware.CAS.Core.InfusionTransfusionDto();
+            Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL objinsBLL = new Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL();
             StringBuilder sb = new StringBuilder();
             GenFunction objGen = new GenFunction();
 
@@ -94,7 +94,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             //Load Other Information
             DataTable dtphysicianAssesmentDetails = new DataTable();
             string ERTrans = "";
-            Cylaza.Sysatro.CAS.Domain.PhysicianAssesmentBLL objPhysicianAssesment = new Cylaza.Sysatro.CAS.Domain.PhysicianAssesmentBLL();
+            Cylaza.Mediware.CAS.Domain.PhysicianAssesmentBLL objPhysicianAssesment = new Cylaza.Mediware.CAS.Domain.PhysicianAssesmentBLL();
             string sPtNo = Regex.IsMatch(Request["pt_no"] ?? "", @"^\s*-?\d+(\.\d+)?\s*$") ? Request["pt_no"] : "NULL";
             string sOpnKey = Regex.IsMatch(Request["opn_key"] ?? "", @"^\s*-?\d+(\.\d+)?\s*$") ? Request["opn_key"] : "NULL";
             dtphysicianAssesmentDetails = objPhysicianAssesment.GetPhysicianAssesMaster("PM.PT_NO=" + sPtNo + " and PM.OPN_KEY=" + sOpnKey);
@@ -141,7 +141,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
 
             //Er Medicine Load
-            Cylaza.Sysatro.CAS.Domain.PrescriptionBLL prscBLLObj = new Cylaza.Sysatro.CAS.Domain.PrescriptionBLL();
+            Cylaza.Mediware.CAS.Domain.PrescriptionBLL prscBLLObj = new Cylaza.Mediware.CAS.Domain.PrescriptionBLL();
             DataTable dtERMed = new DataTable();
             DataView dv = new DataView();
             DataView dv1 = new DataView();
@@ -207,7 +207,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                     }
 
                     String condition = "";
-                    Cylaza.Sysatro.CAS.Domain.UserProfileBLL objUserUpl = new Cylaza.Sysatro.CAS.Domain.UserProfileBLL();
+                    Cylaza.Mediware.CAS.Domain.UserProfileBLL objUserUpl = new Cylaza.Mediware.CAS.Domain.UserProfileBLL();
                     DataTable DtUserdetails = new DataTable();
                     if (!Microsoft.VisualBasic.Information.IsDBNull(drw["CheckedBy"]))
                     {

@@ -15,11 +15,8 @@ using System.Web.Script.Serialization;
 using System.Web.Script.Services;
 using System.Web.Services.Protocols;
 using Microsoft.VisualBasic;
-using Cylaza.App.Classes;
 using Cylaza.Mediware.CAS.Core;
 using Cylaza.Mediware.CAS.Domain;
-using Cylaza.Mediware.CAS.Web.Classes;
-using OpenTKControls;
 
 
 public partial class PR_CallFroms : System.Web.UI.Page

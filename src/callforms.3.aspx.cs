@@ -32,9 +32,9 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     string RhNegative = "";
 
         
-    Cylaza.Sysatro.CAS.Core.InfusionTransfusionDto InfusionTransfusionDto = new Cylaza.Sysatro.CAS.Core.InfusionTransfusionDto();
-    Cylaza.Sysatro.CAS.Domain.InfusionTransfusionBLL InfusionTransfusionBLL = new Cylaza.Sysatro.CAS.Domain.InfusionTransfusionBLL();
-    Cylaza.Sysatro.CAS.Domain.InPatientBLL InpatientBLL = new Cylaza.Sysatro.CAS.Domain.InPatientBLL();
+    Cylaza.Mediware.CAS.Core.InfusionTransfusionDto InfusionTransfusionDto = new Cylaza.Mediware.CAS.Core.InfusionTransfusionDto();
+    Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL InfusionTransfusionBLL = new Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL();
+    Cylaza.Mediware.CAS.Domain.InPatientBLL InpatientBLL = new Cylaza.Mediware.CAS.Domain.InPatientBLL();
     StringBuilder strTemplate = new StringBuilder();
     GenFunction GenFun = new GenFunction();
     string formContent = "";

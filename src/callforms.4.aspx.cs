@@ -9,8 +9,8 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.IO;
 using Microsoft.VisualBasic;
-using Cylaza.Sysatro.CAS.Core;
-using Cylaza.Sysatro.CAS.Domain;
+using Cylaza.Mediware.CAS.Core;
+using Cylaza.Mediware.CAS.Domain;
 using System.Text;
 public partial class PR_CallFroms : System.Web.UI.Page
 {
