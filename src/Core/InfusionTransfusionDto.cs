@@ -1,0 +1,6 @@
+namespace Cylaza.Mediware.CAS.Core
+{
+    public class InfusionTransfusionDto
+    {
+    }
+}

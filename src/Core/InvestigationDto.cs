@@ -1,0 +1,11 @@
+namespace Cylaza.Mediware.CAS.Core
+{
+    public class InvestigationDto
+    {
+        public enum InvestigationType
+        {
+            Investigation,
+            LAB
+        }
+    }
+}
