@@ -14,6 +14,82 @@ using Microsoft.VisualBasic;
 
 public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
+    /// <summary>Shows the form named by the request value Form; any other value leaves the page empty.</summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        switch (Request["Form"])
+        {
+            case "OperationNotes":
+                LoadOperationNotes();
+                break;
+            case "ERAssessment":
+                LoadERAssesments();
+                break;
+            case "AdmissionHistory":
+                LoadAdminHistPhycExamTreatment();
+                break;
+            case "NursingNotes":
+                LoadNursingNote();
+                break;
+            case "DoctorsOrders":
+                LoadPrimaryDetails();
+                break;
+            case "InitialAssessment":
+                LoadInitialAssessment();
+                break;
+            case "BradenRisk":
+                LoadBradenRiskAssessment();
+                break;
+        }
+    }
+
+    /// <summary>The in-patient header of the admission IP_NO; empty when there is no such admission.</summary>
+    private string GenarateIpPatientInfo(string sType = "")
+    {
+        DataTable dtIP = new InPatientBLL().GetInPatientInfo(Request["IP_NO"]);
+        if (dtIP.Rows.Count == 0)
+        {
+            return "";
+        }
+        DataRow dr = dtIP.Rows[0];
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("<table width='100%' class='PatientInfo' cellspacing='0' cellpadding='3'>");
+        sb.AppendLine("<tr><td><b>Patient Name :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["PatientName"])) + "</td>");
+        sb.AppendLine("<td><b>Patient No :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["PtNo"])) + "</td>");
+        sb.AppendLine("<td><b>IP No :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["IpNo"])) + "</td></tr>");
+        sb.AppendLine("<tr><td><b>Age / Gender :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["Age"])) + " / " + GetGender(Convert.ToString(dr["Gender"])) + "</td>");
+        sb.AppendLine("<td><b>Admitted On :</b> " + new GenFunction().GetDateString(Convert.ToDateTime(dr["AdmitDate"]), "dd/MM/yyyy hh:mm tt") + "</td>");
+        sb.AppendLine("<td><b>Bed :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["Bed"])) + "</td></tr>");
+        sb.AppendLine("<tr><td colspan='3'><b>Consultant :</b> Dr. " + HttpUtility.HtmlEncode(Convert.ToString(dr["DoctorName"])) + "</td></tr>");
+        sb.AppendLine("</table>");
+        return sb.ToString();
+    }
+
+    /// <summary>The out-patient header of the patient pt_no for the visit date vsd_date.</summary>
+    private string generateOPPatientInfo(string sType)
+    {
+        DataTable dtPatient = new PatientBLL().GetPatientInfo(Request["pt_no"]);
+        if (dtPatient.Rows.Count == 0)
+        {
+            return "";
+        }
+        DataRow dr = dtPatient.Rows[0];
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("<table width='100%' class='PatientInfo' cellspacing='0' cellpadding='3'>");
+        sb.AppendLine("<tr><td><b>Patient Name :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["pt_name"])) + "</td>");
+        sb.AppendLine("<td><b>Patient No :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["pt_no"])) + "</td></tr>");
+        sb.AppendLine("<tr><td><b>Age / Gender :</b> " + HttpUtility.HtmlEncode(Convert.ToString(dr["age"])) + " / " + GetGender(Convert.ToString(dr["pt_gender"])) + "</td>");
+        sb.AppendLine("<td><b>Visit Date :</b> " + HttpUtility.HtmlEncode(Request["vsd_date"]) + "</td></tr>");
+        sb.AppendLine("</table>");
+        return sb.ToString();
+    }
+
+    /// <summary>Registers the script to run when the page has loaded, once per script text.</summary>
+    private void RunScript(string sScript, bool addScriptTags)
+    {
+        ClientScript.RegisterStartupScript(GetType(), sScript, sScript, addScriptTags);
+    }
+
     private string GetImageDataAsBase64(string sFile)
     {
         string sReturn = null;
