@@ -90,6 +90,8 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             objGen.HospitalInformation(ref strHtml, "");
             strHeadNHtml = generateOPPatientInfo("OP");
             strHtml = strHtml.Replace("[tableIPPatientInfo]", strHeadNHtml);
+            // The shared assessment template also carries the in-patient line, which an ER visit has not.
+            strHtml = strHtml.Replace("[AdditionalInfo]", "");
 
             //Load Other Information
             DataTable dtphysicianAssesmentDetails = new DataTable();
