@@ -474,9 +474,9 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
         strTemplate.AppendLine("</td>");
         strTemplate.AppendLine("<td  colspan='4' style='width:1%;text-align:left;padding-top:10px;padding-bottom:10px;'>");
         // The nutrition text is built from NAC_NUTRITYPE, NAC_NUTRICAT and NAC_NUTRICATREM joined
-        // by " - ". These three columns are not checked for DBNull individually, so a null one
-        // shows as an empty part between the dashes, such as "Oral -  - ".
-        if (dtInitialAssessment.Rows[0]["NAN_COMASCORE"] != DBNull.Value)
+        // by " - ". Only NAC_NUTRITYPE decides whether the row shows data; a null NAC_NUTRICAT or
+        // NAC_NUTRICATREM shows as an empty part between the dashes, such as "Oral -  - ".
+        if (dtInitialAssessment.Rows[0]["NAC_NUTRITYPE"] != DBNull.Value)
         {
             string strNutritional = "<font color='red'>&nbsp;:  </font> &nbsp;" + HttpUtility.HtmlEncode(dtInitialAssessment.Rows[0]["NAC_NUTRITYPE"].ToString().Trim()) + " - " + HttpUtility.HtmlEncode(dtInitialAssessment.Rows[0]["NAC_NUTRICAT"].ToString().Trim()) + " - " + HttpUtility.HtmlEncode(dtInitialAssessment.Rows[0]["NAC_NUTRICATREM"].ToString().Trim());
             strTemplate.AppendLine(strNutritional);

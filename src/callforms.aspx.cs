@@ -126,14 +126,17 @@ public partial class PR_CallFroms : System.Web.UI.Page
                     // equal names. Within a group the newest request comes first.
                     foreach (DataRow ro in tempdt1.Select("", "PROCNAME Asc,REQDATE desc"))
                     {
-                        // procdate and procDateDone are also used by the medicine loop below and
-                        // are never reset per visit. On the first visit both are still
-                        // default(DateTime), so this date row is skipped. It appears only when an
-                        // earlier visit's medicine loop has left the two values different.
+                        // procdate takes the row's request time, as the medicine loop below does
+                        // with procDateDone. A null ReqDate keeps the previous row's value, so that
+                        // row joins the earlier date group.
+                        if (!Information.IsDBNull(ro["ReqDate"]))
+                        {
+                            objGenfunction.ConvertToDate(Conversions.ToString(ro["ReqDate"]), ref procdate, "dd/MM/yyyy hh:mm:ss tt");
+                        }
+                        // The date row is written only when the request time differs from the
+                        // last one shown.
                         if (DateTime.Compare(procdate, procDateDone) != 0)
                         {
-                            // Only procDateDone changes here. procdate keeps its value, so the
-                            // next row is compared against the same procdate.
                             procDateDone = procdate;
                             sb.AppendLine("<tr>");
                             if (!Information.IsDBNull(ro["ReqDate"]))
@@ -290,7 +293,8 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                 sb.AppendLine("<tr>");
                                 if (!Information.IsDBNull(tmpRow["ReqDate"]))
                                     sb.AppendLine("<td class='TableData' style='font-weight:bold;text-align:left;padding:10px;' colspan='6' ><u>" + objGenfunction.GetDateString(Conversions.ToDate(tmpRow["ReqDate"]), "dd/MM/yyyy hh:mm:ss tt") + "</u></td>");
-                                sb.AppendLine("<td class='TableData' style='font-weight:bold;text-align:left;padding:10px;' colspan='6' ><u>\"</u></td>");
+                                else
+                                    sb.AppendLine("<td class='TableData' style='font-weight:bold;text-align:left;padding:10px;' colspan='6' ><u>\"</u></td>");
                                 sb.AppendLine("</tr>");
                             }
                             TempSerial += 1;
@@ -371,9 +375,9 @@ public partial class PR_CallFroms : System.Web.UI.Page
                             }
                             sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Remarks"]), "", tmpRow["Remarks"])), ""))) + "</td>");
                             sb.AppendLine("<td class='TableData' style='text-align:Right'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Total_Qty"]), "", tmpRow["Total_Qty"])), ""))) + "</td>");
-                            // ADV_STATUS codes 1 to 5 map to labels. medstatus1 is not cleared
-                            // between rows, so any other code repeats the previous row's label, or
-                            // shows blank for the first row of a visit.
+                            // ADV_STATUS codes 1 to 5 map to labels. Each row's label starts empty,
+                            // so any other code shows a blank status.
+                            medstatus1 = "";
                             if (Operators.ConditionalCompareObjectEqual(tmpRow["ADV_STATUS"], 1, false))
                             {
                                 medstatus1 = "Stop";
@@ -421,7 +425,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                         sb.AppendLine("<td class='TableData' style='width:50%;font-weight:bold;font-size:12px;color:Maroon;background-color:rgb(250, 250, 250);text-align:left;border-bottom:1px solid silver;'>Other&nbsp;Advice :&nbsp;</td>");
                         sb.AppendLine("</tr>");
                         sb.AppendLine("<tr>");
-                        sb.AppendLine("<td colspan='2' class='TableData' style='width:50%;font-weight:bold;font-size:12px;text-align:left;color:Maroon;word-break: break-word;'>" + HttpUtility.HtmlEncode(serviceCoreItems.IPOthrAdvice.Trim()) + "</td>");
+                        sb.AppendLine("<td colspan='2' class='TableData' style='width:50%;font-weight:bold;font-size:12px;text-align:left;color:Maroon;word-break: break-word;'>" + HttpUtility.HtmlEncode(ssPrsNt.Trim()) + "</td>");
                         sb.AppendLine("</tr>");
                         sb.AppendLine("</table>");
                     }
