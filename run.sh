@@ -9,7 +9,7 @@ export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 
 install_packages() {
     local missing=()
-    for package in mono-devel mono-fastcgi-server4 nginx-light libjs-jquery postgresql; do
+    for package in mono-devel mono-fastcgi-server4 nginx-light libjs-jquery postgresql curl; do
         dpkg -s "$package" >/dev/null 2>&1 || missing+=("$package")
     done
     if [ ${#missing[@]} -gt 0 ]; then
