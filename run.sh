@@ -29,7 +29,7 @@ start_database() {
 }
 
 run_sql() {
-    PGPASSWORD=cas psql -h 127.0.0.1 -U cas -d cas -v ON_ERROR_STOP=1 -q -f "$1"
+    PGPASSWORD=cas PGOPTIONS='-c client_min_messages=warning' psql -h 127.0.0.1 -U cas -d cas -v ON_ERROR_STOP=1 -q -f "$1"
 }
 
 stop_pid() {
