@@ -44,7 +44,7 @@ start_site() {
     stop_pid .run/nginx.pid
     stop_pid .run/fastcgi.pid
     sleep 1
-    MONO_IOMAP=all setsid fastcgi-mono-server4 "/applications=/:$ROOT/src" /socket=tcp:127.0.0.1:9000 \
+    MONO_IOMAP=all LC_ALL=C.UTF-8 setsid fastcgi-mono-server4 "/applications=/:$ROOT/src" /socket=tcp:127.0.0.1:9000 \
         >.run/fastcgi.log 2>&1 </dev/null &
     echo $! >.run/fastcgi.pid
     nginx -p "$ROOT/" -c conf/nginx.conf -e .run/nginx-error.log
