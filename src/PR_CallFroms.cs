@@ -283,7 +283,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_ISOLATION"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ISOLATION]", Convert.ToString("<span style='display:inline-block;width:9%'> Isolation</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ISOLATION"])))) + "</span>";
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ISOLATION]", Convert.ToString("<span style='display:inline-block;width:9%'> Isolation</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ISOLATION"]))) + "</span>");
 
 
                 }
@@ -295,7 +295,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 }
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_VITALSIGN"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[VITALSIGNS]", Convert.ToString("<span style='display:inline-block;width:9%'> Vital Sign</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_VITALSIGN"])))) + "</span>";
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[VITALSIGNS]", Convert.ToString("<span style='display:inline-block;width:9%'> Vital Sign</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_VITALSIGN"]))) + "</span>");
                 }
                 else
                 {
@@ -305,7 +305,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_DIET"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DIET]", Convert.ToString("<span style='display:inline-block;width:9%'> Diet</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_DIET"])))) + "</span>";
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DIET]", Convert.ToString("<span style='display:inline-block;width:9%'> Diet</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_DIET"]))) + "</span>");
                 }
                 else
                 {
@@ -314,7 +314,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_ACTIVITY"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ACTIVITY]", Convert.ToString("<span style='display:inline-block;width:9%'> Activity</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ACTIVITY"])))) + "</span>";
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ACTIVITY]", Convert.ToString("<span style='display:inline-block;width:9%'> Activity</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ACTIVITY"]))) + "</span>");
                 }
                 else
                 {
@@ -323,7 +323,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_PLAN"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[PLAN]", Convert.ToString("<span style='display:inline-block;width:9%'> Plan</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_PLAN"])))) + "</span>";
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[PLAN]", Convert.ToString("<span style='display:inline-block;width:9%'> Plan</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_PLAN"]))) + "</span>");
                 }
                 else
                 {

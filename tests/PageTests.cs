@@ -94,6 +94,7 @@ public class PageTests
         Assert.Contains("TEMP(<sup>o</sup>F)", record);
         Assert.Contains("Entered By : Dr. Asha Rao", record);
         Assert.Contains("Consultant : Dr. Asha Rao", record);
+        Assert.Contains("Soft diet</span></td>", record);
         Assert.DoesNotContain(".hide()", record);
     }
 
