@@ -223,8 +223,9 @@ public partial class PR_CallFroms : System.Web.UI.Page
                     string ssPrsNt = "";
 
 
-                    // Medicines are fetched only for a positive OPN_KEY. Otherwise dt_Med keeps
-                    // the previous visit's table, because it is declared outside the loop.
+                    // Medicines are fetched only for a positive OPN_KEY. Otherwise dt_Med stays
+                    // empty, so no previous visit's medicines are shown again.
+                    dt_Med = new DataTable();
                     if (Conversion.Val(infus["OPN_KEY"]) > 0)
                     {
                         dt_Med = med.GetMedicineRequestDisplay(Conversions.ToString(infus["OPN_KEY"]), "");

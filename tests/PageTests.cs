@@ -124,6 +124,7 @@ public class PageTests
         Assert.Matches("Paracetamol \\(Dolo\\)(.|\\n)*<td class='TableData'>Continue</td>(.|\\n)*Pantoprazole \\(Pan\\)(.|\\n)*>3</td>\\s*<td class='TableData'></td>", record);
         Assert.Contains("word-break: break-word;'>Drink plenty of fluids</td>", record);
         Assert.Matches("Cefixime \\(Taxim\\)(.|\\n)*<td class='TableData'>Stop</td>", record);
+        Assert.DoesNotContain(">30/06/2026</td>", record);
     }
 
     [Fact]

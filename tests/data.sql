@@ -46,6 +46,7 @@ INSERT INTO dynamic_form VALUES (1, 1005, 'IP1005', '', 'NurseAssessment', 'IP',
 INSERT INTO dynamic_form_field VALUES (1, 1, 'Skin', 'Intact <dry>'), (1, 2, 'Mobility', 'With help');
 
 INSERT INTO visit VALUES
+    (0, 1006, 'IP1006', 3, '2026-06-30 09:00', 'D01', NULL, NULL),
     (6001, 1006, 'IP1006', 1, '2026-07-01 09:00', 'D01', NULL, NULL),
     (6002, 1006, 'IP1006', 2, '2026-07-03 09:00', 'D01', NULL, 'Drink plenty of fluids');
 INSERT INTO investigation VALUES
