@@ -90,8 +90,8 @@ public partial class PR_CallFroms : System.Web.UI.Page
 
 
             objDV = objDT.DefaultView;
-            // The sort is applied to the view only. The loop below enumerates objDV.Table.Rows,
-            // which is the underlying table in its stored order.
+            // The loop below enumerates a copy of the sorted view, so the newest consultation
+            // comes first.
             objDV.Sort = "VSD_DATE desc";
             sb.AppendLine("<div  style=''>");
             if (objDT.Rows.Count > 0)
@@ -99,7 +99,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
 
 
                 int Count = 0;
-                foreach (DataRow dr in objDV.Table.Rows)
+                foreach (DataRow dr in objDV.ToTable().Rows)
                 {
 
                     Count = Count + 1;
@@ -107,7 +107,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
 
                     sb.AppendLine("<div style='float:left;width:100%;margin-bottom:10px;'>");
                     sb.AppendLine("<table width='100%' border='0' class='SlipClass' align='left' cellspacing='0' cellpadding='5' style='Margin-bottom:0px;'><tr>");
-                    sb.AppendLine("<td style='text-align:left;width:40%;font-weight:bold;font-size:12px;border-bottom:1px dashed  gray;color:#0063C7;'>" + objGenFunction.GetDateString(Convert.ToDateTime(dr["VSD_DATE"]), "dd/MM/yyyy hh:m:ss tt") + "</td>");
+                    sb.AppendLine("<td style='text-align:left;width:40%;font-weight:bold;font-size:12px;border-bottom:1px dashed  gray;color:#0063C7;'>" + objGenFunction.GetDateString(Convert.ToDateTime(dr["VSD_DATE"]), "dd/MM/yyyy hh:mm:ss tt") + "</td>");
                     sb.AppendLine("<td style='text-align:left;width:40%;font-weight:bold;font-size:12px;border-bottom:1px dashed  gray;color:#0063C7;'>" + "Dr. " + Server.HtmlEncode(Convert.ToString(dr["DOC_NAME"])) + "</td>");
                     sb.AppendLine("</tr></table>");
                     sb.AppendLine("</div>");
