@@ -33,7 +33,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             foreach (System.Data.DataRow oRow in dtOPNotesAll.Rows)
             {
                 sData = " data-pt_no=" + (Microsoft.VisualBasic.Information.IsDBNull(oRow["pt_no"]) ? "" : oRow["pt_no"]);
-                sData = sData + " data-ot_date=" + oRow["ot_date"];
+                sData = sData + " data-ot_date='" + oRow["ot_date"] + "'";
                 sData = sData + " data-ot_code=" + (Microsoft.VisualBasic.Information.IsDBNull(oRow["OTNOTE_CODE"]) ? "" : oRow["OTNOTE_CODE"]);
                 sData = sData + " data-MHcode=" + (Microsoft.VisualBasic.Information.IsDBNull(oRow["ONC_MHCODE"]) ? "" : oRow["ONC_MHCODE"]);
 

@@ -254,7 +254,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                     EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[WT]", "");
                 }
 
-                if ((Conversion.Val(dt.Rows[0]["AHN_RESPIRATION"]) == 0) & (Conversion.Val(dt.Rows[0]["AHN_PULSE"]) == 0) & (str == "0/0") & (Conversion.Val(dt.Rows[0]["AHN_TEMPRATURE"]) == 0) &
+                if ((Conversion.Val(dt.Rows[0]["AHN_RESPIRATION"]) == 0) & (Conversion.Val(dt.Rows[0]["AHN_PULSE"]) == 0) & (str == "0/0" | str == "") & (Conversion.Val(dt.Rows[0]["AHN_TEMPRATURE"]) == 0) &
                           (Conversion.Val(dt.Rows[0]["AHN_WEIGHT"]) == 0))
                 {
                     RunScript("$('#TblVitals').hide();", true);
@@ -355,6 +355,10 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 {
                     EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ENTDATETIME]", Convert.ToDateTime(dt.Rows[0]["AHD_ENTRYDATE"]).ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture));
                 }
+                else
+                {
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ENTDATETIME]", "");
+                }
                 if (!Information.IsDBNull(ipdata.Rows[0]["DoctorName"]))
                 {
                     EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DOCNAME]", Convert.ToString("Dr. " + HttpUtility.HtmlEncode(Convert.ToString(ipdata.Rows[0]["DoctorName"])) + "<div style='margin-left: 28px;margin-bottom: 20px;'><img SRC='../AjaxRequest.aspx?ReqType=EMR-GetDocSignature&docode=" + HttpUtility.HtmlEncode(HttpUtility.UrlEncode(Convert.ToString(ipdata.Rows[0]["DoCode"]))) + "'></div>"));
@@ -367,6 +371,10 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 {
                     EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DATETIME]", Convert.ToDateTime(dt.Rows[0]["AHD_ENTRYDATE"]).ToString("dd/MM/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture));
 
+                }
+                else
+                {
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DATETIME]", "");
                 }
             }
             else

@@ -557,7 +557,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                     // column 0 is never shown. The result must have at least seven
                                     // columns, or indexing throws and the whole page falls into
                                     // the catch block.
-                                    if (dt_M.Rows[0][ncol + 1] != null)
+                                    if (dt_M.Rows[0][ncol + 1] != DBNull.Value)
                                     {
                                         DetailsLink.AppendLine("<th class='TableHead'  align='center' nowrap style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + tbln.ToString() + " / " + HttpUtility.HtmlEncode(dt_M.Rows[0][ncol + 1].ToString().Trim()) + "</th>");
                                     }
@@ -573,7 +573,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                 }
                                 if (dt_E.Rows.Count > 0)
                                 {
-                                    if (dt_E.Rows[0][ncol + 1] != null)
+                                    if (dt_E.Rows[0][ncol + 1] != DBNull.Value)
                                     {
                                         DetailsLink.AppendLine("<th class='TableHead'  align='center' nowrap style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + tbln.ToString() + " / " + HttpUtility.HtmlEncode(dt_E.Rows[0][ncol + 1].ToString().Trim()) + "</th>");
                                     }
@@ -590,7 +590,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
 
                                 if (dt_N.Rows.Count > 0)
                                 {
-                                    if (dt_N.Rows[0][ncol + 1] != null)
+                                    if (dt_N.Rows[0][ncol + 1] != DBNull.Value)
                                     {
                                         DetailsLink.AppendLine("<th class='TableHead'  align='center' nowrap style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + tbln.ToString() + " / " + HttpUtility.HtmlEncode(dt_N.Rows[0][ncol + 1].ToString().Trim()) + "</th>");
                                     }
