@@ -210,13 +210,14 @@ public partial class PR_CallFroms : System.Web.UI.Page
 
                     // Val reads only the leading number and gives 0 for text that is not numeric.
                     // A key of 0 or below skips the request lookup.
+                    dtMedicineRqst = new DataTable();
                     if (Conversion.Val(dr["OPN_KEY"]) > 0)
                     {
                         dtMedicineRqst = objLoadMedicineRQst.GetMedicineRequest(Convert.ToString(dr["OPN_KEY"]), "", false);
                     }
 
-                    // dtMedicineRqst is declared outside the loop. When the lookup is skipped, it
-                    // still holds the rows fetched for the previous consultation.
+                    // dtMedicineRqst starts empty for each consultation, so a skipped lookup shows
+                    // no medicines of the previous one.
                     if (dtMedicineRqst != null && dtMedicineRqst.Rows.Count > 0)
                     {
                         sb.AppendLine("<h4 style='background-color: #F8F8F8;color: rgb(27, 25, 27);font-weight: bold;width:100%;float:left;text-align:left;margin:0px;'>ADVICE</h4>");
