@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI.HtmlControls;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using M = System.Data.DataTableExtensions;
 using System.Linq;
 public partial class PR_CallFroms : System.Web.UI.Page
 {
@@ -69,7 +68,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                 // The copy reorders the rows themselves so the newest visit is printed first. The
                 // DefaultView sort below does not change Rows order. CopyToDataTable throws on an
                 // empty sequence, hence the Count check.
-                tempdt = M.CopyToDataTable(tempdt.Select("", "VSD_DATE desc"));
+                tempdt = DataTableExtensions.CopyToDataTable(tempdt.Select("", "VSD_DATE desc"));
             }
             dvLog = tempdt.DefaultView;
             dvLog.Sort = "VSD_DATE desc";
@@ -234,7 +233,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                         {
                             // The sorted copy replaces dt_Med. CopyToDataTable would throw if the
                             // table were empty, hence the Count check.
-                            dt_Med = M.CopyToDataTable(dt_Med.Select("", "REQDATE desc"));
+                            dt_Med = DataTableExtensions.CopyToDataTable(dt_Med.Select("", "REQDATE desc"));
                         }
                     }
 

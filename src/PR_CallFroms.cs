@@ -115,7 +115,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     }
     private void LoadAdminHistPhycExamTreatment()
     {
-        GenFunction richTextBox = new GenFunction();
+        GenFunction objGen = new GenFunction();
         DataTable dt;
         DataTable dtIP;
         DataTable ipdata;
@@ -151,7 +151,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             objStreamReader.Close();
 
             string header = "";
-            richTextBox.HospitalInformation(ref EMR_ADHIST_PHYC_EXAM_TREATMENT);
+            objGen.HospitalInformation(ref EMR_ADHIST_PHYC_EXAM_TREATMENT);
             header = GenarateIpPatientInfo("");
 
 
@@ -391,7 +391,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     private void LoadNursingNote()
     {
 
-        GenFunction richTextBox = new GenFunction();
+        GenFunction objGen = new GenFunction();
         InPatientBLL ipBLL;
         string user;
         string Html;
@@ -425,7 +425,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
            Html = Server.HtmlDecode(objStreamReader.ReadToEnd());
             objStreamReader.Close();
 
-            richTextBox.HospitalInformation(ref Html);
+            objGen.HospitalInformation(ref Html);
             dtDepartment = ipBLL.GetPatientAdmissonsListForPrint(Request["PT_NO"]);
             dtDo = doBLL.GetDatatable("A.DO_CODE = '" + (Request["DoCode"] ?? "").Replace("'", "''") + "'");
 
@@ -466,7 +466,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
             strScreenCode = "NurseAssessment"; ;
             strNetDateTime = new DateTime();
-            if (!richTextBox.ConvertToDate(Request["IpDate"], ref strNetDateTime, "dd/MM/yyyy"))
+            if (!objGen.ConvertToDate(Request["IpDate"], ref strNetDateTime, "dd/MM/yyyy"))
             {
                 strNetDateTime = new DateTime();
             }
@@ -542,7 +542,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
         DataTable dt;
         IPNursingNotesBLL ipnotesBLL;
         StringBuilder sb;
-        GenFunction richTextBox;
+        GenFunction objGen;
         DateTime Date1 = default(DateTime);
         DateTime Date2 = default(DateTime);
         try
@@ -563,11 +563,11 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             sb.AppendLine("   </tr>");
             if (dt.Rows.Count > 0)
             {
-                richTextBox = new GenFunction();
+                objGen = new GenFunction();
                 foreach (DataRow drTemplateDetails   in dt.Rows)
                 {
                     sb.AppendLine("<tr class='tr_fst_color'>");
-                    richTextBox.ConvertToDate(Strings.Split(Convert.ToString(drTemplateDetails["NursingNote_Date"]), " ", -1, Microsoft.VisualBasic.CompareMethod.Binary)[0], ref Date1, "dd/MM/yyyy");
+                    objGen.ConvertToDate(Strings.Split(Convert.ToString(drTemplateDetails["NursingNote_Date"]), " ", -1, Microsoft.VisualBasic.CompareMethod.Binary)[0], ref Date1, "dd/MM/yyyy");
                     if (DateTime.Compare(Date2, Date1) != 0)
                     {
                         sb.AppendLine("<td style='width:10%'>" + HttpUtility.HtmlEncode(Strings.Split(Convert.ToString(drTemplateDetails["NursingNote_Date"]), " ", -1, Microsoft.VisualBasic.CompareMethod.Binary)[0]) + "</td>");
