@@ -146,7 +146,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
             string wcolor = "";
                 // IP_NO is trimmed here but not in the additional-info call above. A null IP_NO
                 // throws on Trim and ends up in the catch block.
-                dtbradendates = BradenBLLobject.GetIPBARDENdates(Request["IP_NO"].Trim().ToString());
+                dtbradendates = BradenBLLobject.GetIPBARDENdates(Request["IP_NO"].Trim());
               
                 // When there are no assessment dates, no table is produced at all. Only the
                 // opening and closing div are written into [DetailsLink].
@@ -336,7 +336,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                         DataTable dtBRDencategoryScore = new DataTable();
                         // Only the first returned row's BRN_score is shown. If no row is returned,
                         // the cell is left empty rather than showing zero.
-                        dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "M", category, "BRN_DESC");
+                        dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "M", category, "BRN_DESC");
                         if (dtBRDencategoryScore.Rows.Count > 0)
                         {
                             // Scores come from stored data and are HTML-encoded before they go
@@ -350,7 +350,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                         }
 
                         dtBRDencategoryScore = new DataTable();
-                        dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "E", category, "BRN_DESC");
+                        dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "E", category, "BRN_DESC");
                         if (dtBRDencategoryScore.Rows.Count > 0)
                         {
                             DetailsLink.AppendLine("<th class='TableHead'  align='center' style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + HttpUtility.HtmlEncode(Convert.ToString(dtBRDencategoryScore.Rows[0]["BRN_score"])) + "</th>");
@@ -362,7 +362,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                         }
 
                         dtBRDencategoryScore = new DataTable();
-                        dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "N", category, "BRN_DESC");
+                        dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "N", category, "BRN_DESC");
                         if (dtBRDencategoryScore.Rows.Count > 0)
                         {
                             DetailsLink.AppendLine("<th class='TableHead'  align='center' style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + HttpUtility.HtmlEncode(Convert.ToString(dtBRDencategoryScore.Rows[0]["BRN_score"])) + "</th>");
@@ -543,13 +543,13 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                 // The fixed description "Back Care & Position changes" with the
                                 // TURNDESC mode selects the turning record. It must match the
                                 // stored text exactly.
-                                dt_M = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "M", "Back Care & Position changes", "TURNDESC");
+                                dt_M = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "M", "Back Care & Position changes", "TURNDESC");
 
                                 dt_E = new DataTable();
-                                dt_E = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "E", "Back Care & Position changes", "TURNDESC");
+                                dt_E = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "E", "Back Care & Position changes", "TURNDESC");
 
                                 dt_N = new DataTable();
-                                dt_N = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "N", "Back Care & Position changes", "TURNDESC");
+                                dt_N = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "N", "Back Care & Position changes", "TURNDESC");
 
                                 if (dt_M.Rows.Count > 0)
                                 {
@@ -690,7 +690,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                 DataTable dtBRDencategoryScore = new DataTable();
                                 // Only the first row's NUR_score is shown. A missing row gives an
                                 // empty cell.
-                                dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "M", category, "NUR_DESC");
+                                dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "M", category, "NUR_DESC");
                                 if (dtBRDencategoryScore.Rows.Count > 0)
                                 {
                                     DetailsLink.AppendLine("<th class='TableHead'  align='center' style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + HttpUtility.HtmlEncode(Convert.ToString(dtBRDencategoryScore.Rows[0]["NUR_score"])) + "</th>");
@@ -702,7 +702,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                 }
 
                                 dtBRDencategoryScore = new DataTable();
-                                dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "E", category, "NUR_DESC");
+                                dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "E", category, "NUR_DESC");
                                 if (dtBRDencategoryScore.Rows.Count > 0)
                                 {
                                     DetailsLink.AppendLine("<th class='TableHead'  align='center' style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + HttpUtility.HtmlEncode(Convert.ToString(dtBRDencategoryScore.Rows[0]["NUR_score"])) + "</th>");
@@ -714,7 +714,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
                                 }
 
                                 dtBRDencategoryScore = new DataTable();
-                                dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim().ToString(), bardendate, "N", category, "NUR_DESC");
+                                dtBRDencategoryScore = BradenBLLobject.GetIPBARDENcategoryScore(Request["IP_NO"].Trim(), bardendate, "N", category, "NUR_DESC");
                                 if (dtBRDencategoryScore.Rows.Count > 0)
                                 {
                                     DetailsLink.AppendLine("<th class='TableHead'  align='center' style='background-color:" + wcolor + "border-right:1px solid silver;border-top:0px solid silver;color:navy;'>" + HttpUtility.HtmlEncode(Convert.ToString(dtBRDencategoryScore.Rows[0]["NUR_score"])) + "</th>");

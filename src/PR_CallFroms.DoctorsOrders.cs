@@ -353,28 +353,28 @@ public partial class PR_CallFroms : System.Web.UI.Page
                             else
                             {
                                 sb.AppendLine("<td class='TableData' style='text-align:center'>" + Conversions.ToString(dosage) + " </td>");
-                                sb.AppendLine("<td class='TableData'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Frequency"]), "", tmpRow["Frequency"].ToString())), ""))) + "</td>");
+                                sb.AppendLine("<td class='TableData'>" + HttpUtility.HtmlEncode(Conversions.ToString(Interaction.IIf(Information.IsDBNull(tmpRow["Frequency"]), "", tmpRow["Frequency"].ToString()))) + "</td>");
                             }
-                            sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Route"]), "", tmpRow["Route"])), ""))) + "</td>");
+                            sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Interaction.IIf(Information.IsDBNull(tmpRow["Route"]), "", tmpRow["Route"]))) + "</td>");
 
 
                             // True only when PeriodType is "T", Period is not null and Period
                             // equals 0. Such a row shows PeriodTypeDesc alone. Every other row
                             // shows "Period PeriodTypeDesc", e.g. Period 5 with "Days" gives "5
                             // Days".
-                            if (Conversions.ToBoolean(!Conversions.ToBoolean(Operators.AndObject(!Conversions.ToBoolean(!Information.IsDBNull(tmpRow["PeriodType"])) || !Conversions.ToBoolean(Operators.CompareObjectEqual(tmpRow["PeriodType"], "T", false)) ? (object)false : (object)true, !Information.IsDBNull(tmpRow["Period"]))) || !Conversions.ToBoolean(Operators.ConditionalCompareObjectEqual(tmpRow["Period"], 0, false)) ? (object)false : (object)true))
+                            if (!Information.IsDBNull(tmpRow["PeriodType"]) && Conversions.ToBoolean(Operators.CompareObjectEqual(tmpRow["PeriodType"], "T", false)) && !Information.IsDBNull(tmpRow["Period"]) && Operators.ConditionalCompareObjectEqual(tmpRow["Period"], 0, false))
                             {
 
-                                sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["PeriodTypeDesc"]), "", tmpRow["PeriodTypeDesc"])), ""))) + "</td>");
+                                sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Interaction.IIf(Information.IsDBNull(tmpRow["PeriodTypeDesc"]), "", tmpRow["PeriodTypeDesc"]))) + "</td>");
                             }
                             else
                             {
 
-                                sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Period"]), "", tmpRow["Period"])), " "), Interaction.IIf(Information.IsDBNull(tmpRow["PeriodTypeDesc"]), "", tmpRow["PeriodTypeDesc"])), ""))) + "</td>");
+                                sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject(Interaction.IIf(Information.IsDBNull(tmpRow["Period"]), "", tmpRow["Period"]), " "), Interaction.IIf(Information.IsDBNull(tmpRow["PeriodTypeDesc"]), "", tmpRow["PeriodTypeDesc"])))) + "</td>");
                                 
                             }
-                            sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Remarks"]), "", tmpRow["Remarks"])), ""))) + "</td>");
-                            sb.AppendLine("<td class='TableData' style='text-align:Right'>" + HttpUtility.HtmlEncode(Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("", Interaction.IIf(Information.IsDBNull(tmpRow["Total_Qty"]), "", tmpRow["Total_Qty"])), ""))) + "</td>");
+                            sb.AppendLine("<td class='TableData' style='text-align:left;'>" + HttpUtility.HtmlEncode(Conversions.ToString(Interaction.IIf(Information.IsDBNull(tmpRow["Remarks"]), "", tmpRow["Remarks"]))) + "</td>");
+                            sb.AppendLine("<td class='TableData' style='text-align:Right'>" + HttpUtility.HtmlEncode(Conversions.ToString(Interaction.IIf(Information.IsDBNull(tmpRow["Total_Qty"]), "", tmpRow["Total_Qty"]))) + "</td>");
                             // ADV_STATUS codes 1 to 5 map to labels. Each row's label starts empty,
                             // so any other code shows a blank status.
                             medstatus1 = "";

@@ -148,7 +148,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             DataView dv = new DataView();
             DataView dv1 = new DataView();
 
-            dtERMed = prscBLLObj.LoadERMedforPR(Request["pt_no"].Trim().ToString(), objGen.GetDateString(Microsoft.VisualBasic.CompilerServices.Conversions.ToDate(Request["vsd_date"]), "dd/MM/yyyy"), Request["opn_key"]);
+            dtERMed = prscBLLObj.LoadERMedforPR(Request["pt_no"].Trim(), objGen.GetDateString(Microsoft.VisualBasic.CompilerServices.Conversions.ToDate(Request["vsd_date"]), "dd/MM/yyyy"), Request["opn_key"]);
 
             if (dtERMed.Rows.Count > 0)
             {

@@ -218,12 +218,12 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 str = "";
                 if (!Information.IsDBNull(dt.Rows[0]["AHN_SBP"]))
                 {
-                    str = Convert.ToString(dt.Rows[0]["AHN_SBP"]); ;
+                    str = Convert.ToString(dt.Rows[0]["AHN_SBP"]);
                 }
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHN_DBP"]))
                 {
-                    str = Convert.ToString(str + "/" + dt.Rows[0]["AHN_DBP"]);
+                    str = str + "/" + dt.Rows[0]["AHN_DBP"];
                 }
 
                 EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[BP]", str);
@@ -283,7 +283,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_ISOLATION"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ISOLATION]", Convert.ToString("<span style='display:inline-block;width:9%'> Isolation</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ISOLATION"]))) + "</span>");
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ISOLATION]", "<span style='display:inline-block;width:9%'> Isolation</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ISOLATION"])) + "</span>");
 
 
                 }
@@ -295,7 +295,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 }
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_VITALSIGN"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[VITALSIGNS]", Convert.ToString("<span style='display:inline-block;width:9%'> Vital Sign</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_VITALSIGN"]))) + "</span>");
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[VITALSIGNS]", "<span style='display:inline-block;width:9%'> Vital Sign</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_VITALSIGN"])) + "</span>");
                 }
                 else
                 {
@@ -305,7 +305,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_DIET"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DIET]", Convert.ToString("<span style='display:inline-block;width:9%'> Diet</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_DIET"]))) + "</span>");
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DIET]", "<span style='display:inline-block;width:9%'> Diet</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_DIET"])) + "</span>");
                 }
                 else
                 {
@@ -314,7 +314,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_ACTIVITY"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ACTIVITY]", Convert.ToString("<span style='display:inline-block;width:9%'> Activity</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ACTIVITY"]))) + "</span>");
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ACTIVITY]", "<span style='display:inline-block;width:9%'> Activity</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_ACTIVITY"])) + "</span>");
                 }
                 else
                 {
@@ -323,7 +323,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
                 if (!Information.IsDBNull(dt.Rows[0]["AHC_PLAN"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[PLAN]", Convert.ToString("<span style='display:inline-block;width:9%'> Plan</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_PLAN"]))) + "</span>");
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[PLAN]", "<span style='display:inline-block;width:9%'> Plan</span>: <span>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["AHC_PLAN"])) + "</span>");
                 }
                 else
                 {
@@ -337,7 +337,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 }
                 if (!Information.IsDBNull(dt.Rows[0]["AHN_COST"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[APROXCOST]", Convert.ToString("Rs." + dt.Rows[0]["AHN_COST"] + "/-"));
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[APROXCOST]", "Rs." + dt.Rows[0]["AHN_COST"] + "/-");
                 }
                 else
                 {
@@ -345,7 +345,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 }
                 if (!Information.IsDBNull(dt.Rows[0]["Doc_name"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ENTDOCNAME]", Convert.ToString("Dr. " + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["Doc_name"])) + "<div style='margin-left: 28px;margin-bottom: 20px;'><img SRC='../AjaxRequest.aspx?ReqType=EMR-GetDocSignature&docode=" + HttpUtility.HtmlEncode(HttpUtility.UrlEncode(Convert.ToString(dt.Rows[0]["DO_CODE"]))) + "'></div>"));
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[ENTDOCNAME]", "Dr. " + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[0]["Doc_name"])) + "<div style='margin-left: 28px;margin-bottom: 20px;'><img SRC='../AjaxRequest.aspx?ReqType=EMR-GetDocSignature&docode=" + HttpUtility.HtmlEncode(HttpUtility.UrlEncode(Convert.ToString(dt.Rows[0]["DO_CODE"]))) + "'></div>");
                 }
                 else
                 {
@@ -361,7 +361,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
                 }
                 if (!Information.IsDBNull(ipdata.Rows[0]["DoctorName"]))
                 {
-                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DOCNAME]", Convert.ToString("Dr. " + HttpUtility.HtmlEncode(Convert.ToString(ipdata.Rows[0]["DoctorName"])) + "<div style='margin-left: 28px;margin-bottom: 20px;'><img SRC='../AjaxRequest.aspx?ReqType=EMR-GetDocSignature&docode=" + HttpUtility.HtmlEncode(HttpUtility.UrlEncode(Convert.ToString(ipdata.Rows[0]["DoCode"]))) + "'></div>"));
+                    EMR_ADHIST_PHYC_EXAM_TREATMENT = EMR_ADHIST_PHYC_EXAM_TREATMENT.Replace("[DOCNAME]", "Dr. " + HttpUtility.HtmlEncode(Convert.ToString(ipdata.Rows[0]["DoctorName"])) + "<div style='margin-left: 28px;margin-bottom: 20px;'><img SRC='../AjaxRequest.aspx?ReqType=EMR-GetDocSignature&docode=" + HttpUtility.HtmlEncode(HttpUtility.UrlEncode(Convert.ToString(ipdata.Rows[0]["DoCode"]))) + "'></div>");
                 }
                 else
                 {
@@ -464,7 +464,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             string strSavedData;
             string strScreenCode;
 
-            strScreenCode = "NurseAssessment"; ;
+            strScreenCode = "NurseAssessment";
             strNetDateTime = new DateTime();
             if (!objGen.ConvertToDate(Request["IpDate"], ref strNetDateTime, "dd/MM/yyyy"))
             {
@@ -515,7 +515,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
 
                     builder.AppendLine("<div class='TSDashBoard SixtyPerW LGBorder W98' id='divDynamicPages' style='margin-top:10px;box-sizing: border-box;margin-right: 0px;'>");
-                    builder.AppendLine(Convert.ToString("<h4>" + HttpUtility.HtmlEncode(Convert.ToString(Interaction.IIf(Information.IsDBNull(drIPEncounter["EDC_REPKEY"]), "", drIPEncounter["EDC_REPKEY"].ToString().ToUpper())))) + "</h4>");
+                    builder.AppendLine("<h4>" + HttpUtility.HtmlEncode(Convert.ToString(Interaction.IIf(Information.IsDBNull(drIPEncounter["EDC_REPKEY"]), "", drIPEncounter["EDC_REPKEY"].ToString().ToUpper()))) + "</h4>");
                     builder.AppendLine("<div class='' style='margin-bottom: 0px;margin-top:0px;' >");
                     builder.AppendLine(strSavedData);
                     builder.AppendLine("</div></div>");
