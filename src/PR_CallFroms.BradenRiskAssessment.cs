@@ -21,17 +21,12 @@ public partial class PR_CallFroms : System.Web.UI.Page
     /// </summary>
     public void LoadBradenRiskAssessment()
     {
-        DataTable dtipadditionalinfor, dttab;
-        DataTable dt = new DataTable();
-        String strTempPath = "";
+        DataTable dtipadditionalinfor;
         try
         {
             InPatientBLL InPatientBLLobject = new InPatientBLL();
             DataTable dtbradendates = new DataTable();
-            dttab = new DataTable();
             dtipadditionalinfor = new DataTable();
-            InfusionTransfusionDto InfusionTransfusionObject = new InfusionTransfusionDto();
-            InfusionTransfusionBLL bllInfusionTransfusionObj = new InfusionTransfusionBLL();
             StringBuilder DetailsLink = new StringBuilder();
             GenFunction gf = new GenFunction();
 
@@ -140,9 +135,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
             }
 
             InPatientBLL BradenBLLobject = new InPatientBLL();
-            DataTable dtbradenTable = new DataTable();
             DataView dv = new DataView();
-            DataView dv1 = new DataView();
             string wcolor = "";
                 // IP_NO is trimmed here but not in the additional-info call above. A null IP_NO
                 // throws on Trim and ends up in the catch block.

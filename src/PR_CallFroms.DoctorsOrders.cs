@@ -15,18 +15,12 @@ public partial class PR_CallFroms : System.Web.UI.Page
         System.IO.StreamReader objReader;
         string ssReadText;
         bool first;
-        Cylaza.Mediware.CAS.Domain.InPatientBLL objInpatBLL = new Cylaza.Mediware.CAS.Domain.InPatientBLL();
-        DataTable dtInpat = new DataTable();
-        DataTable dt_Inv = new DataTable();
         DataTable dt_Med = new DataTable();
-        string ssPatdetails = "";
         string ssTemp = "";
         string Ssitemgrpheader = "";
         int serial = 0;
         DateTime procdate = default(DateTime);
         DateTime procDateDone = default(DateTime);
-        Cylaza.Mediware.CAS.Core.InfusionTransfusionDto objdto = new Cylaza.Mediware.CAS.Core.InfusionTransfusionDto();
-        Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL objcore = new Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL();
         try
         {
             // The template is read from the Html folder under the application root. A missing file
@@ -42,7 +36,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
             // Placeholders are replaced as plain text. Every occurrence of the token is
             // substituted.
             ssReadText = ssReadText.Replace("[tableIPPatientInfo]", ssTemp);
-            String ssTransNo = "";
 
             //Hospital Header
             objGenfunction.HospitalInformation(ref ssReadText);
@@ -50,7 +43,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
             var objBLL = new Cylaza.Mediware.CAS.Domain.IPConsultBLL();
 
             DataTable tempdt = new DataTable();
-            var actualConString = "";
             StringBuilder sb = new StringBuilder();
             double LogSLNO = 0;
             DataView dvLog = new DataView();
@@ -84,7 +76,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
                     first = false;
                     //Investigations
                     var investigations = new Cylaza.Mediware.CAS.Domain.IPInvestigationBLL();
-                    var serviceCoreItems = new Cylaza.Mediware.CAS.Core.IPConsultDto();
                     
                     DataTable tempdt1 = new DataTable();
                     string itemGroup = null;
@@ -217,7 +208,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
                     long TempSerial =0;
                     double dosage = 0;
                     string medstatus1 = "";
-                    DataView tempview = new DataView();
                     DataTable datatableMedPeriod = new DataTable();
                     string ssPrsNt = "";
 

@@ -29,10 +29,7 @@ public partial class PR_CallFroms : System.Web.UI.Page
     public void LoadPrimaryDetailsOLD()
     {
         GenFunction objGenFunction = new GenFunction();
-        DataTable dtConsDtl;
         DataTable dtMedicineRqst;
-        DataTable dtBloodRequest;
-        DataTable dtSurgeryRequest;
         string DoctorsOrdersTemplatecontent;
         // The lab serial number is never reset, so lab rows keep counting through every
         // consultation on the page. Two consultations with 3 and 2 lab rows are numbered 1–3 and
@@ -42,19 +39,10 @@ public partial class PR_CallFroms : System.Web.UI.Page
         // the lab and medicine tables, so a date heading appears only when a row's reqdate differs
         // from the row written just before it.
         DateTime ConsltDate = default(DateTime);
-        StringBuilder PatientInfoSB = new StringBuilder();
         string PatientInfo =  "";
-        string ProceResult = "";
         try
         {
-            InPatientBLL objInPatientBLL = new InPatientBLL();
-            dtBloodRequest = new DataTable();
             dtMedicineRqst = new DataTable();
-            dtConsDtl = new DataTable();
-            string sPatientHTML = "";
-            Cylaza.Mediware.CAS.Core.InfusionTransfusionDto objInfusionTransfusionDto = new Cylaza.Mediware.CAS.Core.InfusionTransfusionDto();
-            Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL objInfusionTransfusion = new Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL();
-            ProceResult = "";
 
             string xMappath =  Server.MapPath("~") + "\\Html\\";
             System.IO.FileInfo TestFile = new System.IO.FileInfo(xMappath + "DoctorsOrders.htm");
@@ -71,7 +59,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
             // Placeholders are replaced as plain text. If a placeholder is missing from the
             // template, nothing is inserted and no error is raised.
             DoctorsOrdersTemplatecontent = DoctorsOrdersTemplatecontent.Replace("[tableIPPatientInfo]", PatientInfo);
-            string HospitalHeaderLogo = "";
             objGenFunction.HospitalInformation(ref DoctorsOrdersTemplatecontent, "");
 
 
@@ -81,7 +68,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
             DataTable objDT = new DataTable();
             DataView objDV = new DataView();
             IPConsultBLL objConsult = new IPConsultBLL();
-            string strDate = "";
             StringBuilder sb = new StringBuilder();
             objDV = new DataView();
             // Indexing Request with a key that is absent gives null, and ToString then throws.
@@ -206,7 +192,6 @@ public partial class PR_CallFroms : System.Web.UI.Page
                     int SlMedicine = 0;
                     double iDosage = 0;
 
-                    DataView objDV1 = new DataView();
 
                     // Val reads only the leading number and gives 0 for text that is not numeric.
                     // A key of 0 or below skips the request lookup.

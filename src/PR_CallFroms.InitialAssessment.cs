@@ -25,15 +25,9 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     
     try
     {
-    DataTable dtIPPatDemographic = new DataTable();
-    DataTable dtIPInsurance = new DataTable();
-    DataTable dtIPpatientclinical = new DataTable();
     DataTable dtIPpatientadditional = new DataTable();
-    string RhNegative = "";
 
         
-    Cylaza.Mediware.CAS.Core.InfusionTransfusionDto InfusionTransfusionDto = new Cylaza.Mediware.CAS.Core.InfusionTransfusionDto();
-    Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL InfusionTransfusionBLL = new Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL();
     Cylaza.Mediware.CAS.Domain.InPatientBLL InpatientBLL = new Cylaza.Mediware.CAS.Domain.InPatientBLL();
     StringBuilder strTemplate = new StringBuilder();
     GenFunction GenFun = new GenFunction();

@@ -60,15 +60,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     {
         try
         {
-            Cylaza.Mediware.CAS.Domain.InPatientBLL objPat = new Cylaza.Mediware.CAS.Domain.InPatientBLL();
-            System.Data.DataTable dtPatient = new System.Data.DataTable();
-            System.Data.DataTable dtPatientPR = new System.Data.DataTable();
-            System.Data.DataTable dtDoctors = new System.Data.DataTable();
-            System.Data.DataTable dtresult = new System.Data.DataTable();
             String strHeadNHtml = "";
-            Cylaza.Mediware.CAS.Core.InfusionTransfusionDto objDto = new Cylaza.Mediware.CAS.Core.InfusionTransfusionDto();
-            Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL objinsBLL = new Cylaza.Mediware.CAS.Domain.InfusionTransfusionBLL();
-            StringBuilder sb = new StringBuilder();
             GenFunction objGen = new GenFunction();
 
             string strHtml = "";
@@ -145,8 +137,6 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             //Er Medicine Load
             Cylaza.Mediware.CAS.Domain.PrescriptionBLL prscBLLObj = new Cylaza.Mediware.CAS.Domain.PrescriptionBLL();
             DataTable dtERMed = new DataTable();
-            DataView dv = new DataView();
-            DataView dv1 = new DataView();
 
             dtERMed = prscBLLObj.LoadERMedforPR(Request["pt_no"].Trim(), objGen.GetDateString(Microsoft.VisualBasic.CompilerServices.Conversions.ToDate(Request["vsd_date"]), "dd/MM/yyyy"), Request["opn_key"]);
 

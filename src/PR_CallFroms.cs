@@ -117,13 +117,10 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
     {
         GenFunction objGen = new GenFunction();
         DataTable dt;
-        DataTable dtIP;
         DataTable ipdata;
         string EMR_ADHIST_PHYC_EXAM_TREATMENT;
         InPatientBLL ipBLL;
-        HospitalBLL hsBLL;
         string presComplaint;
-        string html;
         string str;
 
         try
@@ -131,10 +128,7 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             ipBLL = new InPatientBLL();
             ipdata = new DataTable();
 
-            dtIP = new DataTable();
             dt = new DataTable();
-            hsBLL = new HospitalBLL();
-            html = "";
             str = "";
 
 
@@ -393,28 +387,18 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
 
         GenFunction objGen = new GenFunction();
         InPatientBLL ipBLL;
-        string user;
         string Html;
         string header;
-        string docCode;
         DoctorBLL doBLL;
         DataTable dtDo;
 
         try
         {
-            PatientBLL patnt;
-            InsuranceBLL IBLL;
-            HospitalBLL hsBLL;
             DataTable dtDepartment;
 
-            IBLL = new InsuranceBLL();
-            patnt = new PatientBLL();
-            hsBLL = new HospitalBLL();
             dtDepartment = new DataTable();
             Html = "";
-            docCode = "";
             ipBLL = new InPatientBLL();
-            user = "";
             dtDo = new DataTable();
             doBLL = new DoctorBLL();
             header = "";
@@ -447,12 +431,10 @@ public partial class PR_CallFroms : System.Web.UI.Page, System.Web.SessionState.
             DynamicPageInSentencDisplay = false;
             drSettings = setBLL.GetDoctorSettings(Request["DoCode"]);
             DynamicPageInSentencDisplay = drSettings.DynamicPageInSentencDisplay;
-            EMRIPDynamicPageDisplayBLL EDSBLL;
             EMRIPDynamicPageGenerationDto EDNDTO;
             EMRIPDynamicPageGenerationBLL EDNBLL;
             DataTable dtSent;
 
-            EDSBLL = new EMRIPDynamicPageDisplayBLL();
 
             EDNDTO = new EMRIPDynamicPageGenerationDto();
             EDNBLL = new EMRIPDynamicPageGenerationBLL();

@@ -1,6 +1,0 @@
-namespace Cylaza.Mediware.CAS.Core
-{
-    public class InfusionTransfusionDto
-    {
-    }
-}
